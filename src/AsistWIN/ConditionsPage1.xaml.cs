@@ -1,0 +1,11 @@
+using Microsoft.Maui.Controls;
+
+namespace AsistWIN;
+
+public partial class ConditionsPage1 : ContentPage
+{
+    public ConditionsPage1()
+    {
+        InitializeComponent();
+    }
+}
