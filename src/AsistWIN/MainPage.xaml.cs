@@ -12,6 +12,13 @@ public partial class MainPage : ContentPage
         versionLabel.Text = $"Версия {AppInfo.VersionString}";
     }
 
+    // Сеанс: видео seance.mp4 рядом с приложением; Player по окончании возвращается на MainPage
+    private async void OnStartSeanceClicked(object sender, EventArgs e)
+    {
+        var videoPath = Path.Combine(AppContext.BaseDirectory, "seance.mp4");
+        await Navigation.PushAsync(new Player(videoPath, () => Console.WriteLine("Сеанс завершён.")));
+    }
+
     private async void OnBookClicked(object sender, EventArgs e) => await Shell.Current.GoToAsync("//DownloadBooksPage");
 
     private async void OnReadClicked(object sender, EventArgs e) => await Shell.Current.GoToAsync("//ReadBooksPage");
