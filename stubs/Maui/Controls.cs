@@ -4,17 +4,15 @@ namespace Microsoft.Maui.Controls;
 public class BindableObject
 {
     readonly Dictionary<BindableProperty, object> values = new();
-    public object GetValue(BindableProperty property) => values.TryGetValue(property, out var value) ? value : property.DefaultValue;
     public void SetValue(BindableProperty property, object value) => values[property] = value;
 }
 
 public sealed class BindableProperty
 {
     public Type ReturnType { get; private init; }
-    public object DefaultValue { get; private init; }
 
     public static BindableProperty CreateAttached(string propertyName, Type returnType, Type declaringType, object defaultValue) =>
-        new() { ReturnType = returnType, DefaultValue = defaultValue };
+        new() { ReturnType = returnType };
 }
 
 public class Application : BindableObject
