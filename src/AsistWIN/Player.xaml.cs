@@ -52,6 +52,12 @@ namespace AsistWIN
             else
             {
                 Console.WriteLine("Ошибка: Видео не найдено!");
+                // Без видео сеанс не состоится: сообщаем и возвращаемся на главную страницу
+                Dispatcher.Dispatch(async () =>
+                {
+                    await DisplayAlert("Ошибка", "Видео не найдено.", "OK");
+                    await Shell.Current.GoToAsync("//MainPage");
+                });
             }
                 
             mediaElement.MediaEnded += OnMediaEnded;

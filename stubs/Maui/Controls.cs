@@ -5,6 +5,17 @@ public class BindableObject
 {
     readonly Dictionary<BindableProperty, object> values = new();
     public void SetValue(BindableProperty property, object value) => values[property] = value;
+    public Dispatcher Dispatcher { get; } = new();
+}
+
+// Очередь UI-потока окна: действие выполняется после текущего обработчика.
+public sealed class Dispatcher
+{
+    public bool Dispatch(Action action)
+    {
+        Hosting.UiContext.Instance.Post(_ => action(), null);
+        return true;
+    }
 }
 
 public sealed class BindableProperty

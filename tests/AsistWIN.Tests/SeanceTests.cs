@@ -20,7 +20,7 @@ public class SeanceTests
     }
 
     [Fact]
-    public void MissingVideoIsReportedAndPlayerStays()
+    public void MissingVideoIsReportedAndReturnsToMainPageWithoutEndingTheSession()
     {
         var video = Path.Combine(AppContext.BaseDirectory, "seance.mp4");
         File.Move(video, video + ".moved");
@@ -29,10 +29,11 @@ public class SeanceTests
             var (window, output) = TestApp.Start();
 
             window.Step("OnStartSeanceClicked");
-            window.Step("back");
 
             Assert.Contains("Ошибка: Видео не найдено!", output.ToString());
-            Assert.IsType<Player>(Shell.Current.CurrentPage);
+            Assert.Contains("[Alert] Ошибка: Видео не найдено. [OK]", output.ToString());
+            Assert.DoesNotContain("Сеанс завершён.", output.ToString());
+            Assert.IsType<MainPage>(Shell.Current.CurrentPage);
         }
         finally
         {
