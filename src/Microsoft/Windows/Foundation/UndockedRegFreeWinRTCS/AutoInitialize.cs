@@ -1,7 +1,3 @@
-using String = System.String;
-using System.Runtime.Versioning;
-using System.Diagnostics.CodeAnalysis; // Required for suppressing trim warnings.
-
 namespace Microsoft.Windows.Foundation.UndockedRegFreeWinRTCS;
 
 internal class AutoInitialize
